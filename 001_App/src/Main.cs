@@ -1,0 +1,30 @@
+namespace Plugin.SailPlay
+{
+    using System;
+    using System.Collections.Generic;
+    using Plugin.SailPlay.App.Wpf.Views.Config;
+
+    /// <summary>
+    /// Регистрирует кнопки плагина в iiko Front
+    /// </summary>
+    public static class Main
+    {
+        /// <summary>
+        /// Регистрирует кнопки; каждая регистрация снимается при освобождении подписок
+        /// </summary>
+        public static void Run(Stack<IDisposable> subscriptions, string projectName, string releaseType, string releaseVersion)
+        {
+            var operations = Resto.Front.Api.PluginContext.Operations;
+            subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки плагина",
+                viewManager => PluginContext.ViewSession.Show(() => PluginConfiguratorView.Generator(viewManager))));
+        }
+
+        /// <summary>
+        /// Закрывает открытое окно плагина
+        /// </summary>
+        public static void Stop()
+        {
+            PluginContext.ViewSession?.Close();
+        }
+    }
+}

@@ -1,0 +1,149 @@
+// Заглушка API iiko Front (Resto.Front.Api): программа-хозяин, загружающая плагин, здесь недоступна.
+// Содержит только те члены, что вызывает плагин. Лог и операции задаёт тот, кто играет роль хозяина (пример, тест).
+namespace Resto.Front.Api
+{
+    using System;
+    using System.Collections.Generic;
+    using Resto.Front.Api.UI;
+
+    /// <summary>
+    /// Плагин iiko Front
+    /// </summary>
+    public interface IFrontPlugin : IDisposable
+    {
+    }
+
+    /// <summary>
+    /// Лог iiko Front
+    /// </summary>
+    public interface ILog
+    {
+        void Error(string message);
+        void Error(string message, Exception exception);
+        void Info(string message);
+        void Warn(string message);
+    }
+
+    /// <summary>
+    /// Контекст плагина, который задаёт хозяин
+    /// </summary>
+    public static class PluginContext
+    {
+        public static ILog Log { get; set; }
+        public static IOperationService Operations { get; set; }
+    }
+
+    /// <summary>
+    /// Операции iiko Front, вызываемые плагином
+    /// </summary>
+    public interface IOperationService
+    {
+        ITerminal GetHostTerminal();
+        ITerminalsGroup GetHostTerminalsGroup();
+        IRestaurant GetHostRestaurant();
+        IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> callback);
+    }
+
+    public interface ITerminal
+    {
+        Guid Id { get; }
+        string Name { get; }
+    }
+
+    public interface ITerminalsGroup
+    {
+        Guid Id { get; }
+        string Name { get; }
+    }
+
+    public interface IRestaurant
+    {
+        string Name { get; }
+        string DepartmentCode { get; }
+        string CompanyName { get; }
+        Guid DepartmentId { get; }
+    }
+
+    /// <summary>
+    /// Операции хозяина, хранящие данные терминала и зарегистрированные плагином кнопки
+    /// </summary>
+    public class OperationService : IOperationService, ITerminal, ITerminalsGroup, IRestaurant
+    {
+        public Guid Id { get; set; } = Guid.NewGuid();
+        public string Name { get; set; }
+        public string GroupName { get; set; }
+        public string RestaurantName { get; set; }
+        public string DepartmentCode { get; set; }
+        public string CompanyName { get; set; }
+        public Guid DepartmentId { get; set; } = Guid.NewGuid();
+
+        /// <summary>
+        /// Кнопки меню плагинов по подписи
+        /// </summary>
+        public Dictionary<string, Action<IViewManager>> PluginsMenuButtons { get; } = new Dictionary<string, Action<IViewManager>>();
+
+        Guid ITerminalsGroup.Id => DepartmentId;
+        string ITerminalsGroup.Name => GroupName;
+        string IRestaurant.Name => RestaurantName;
+
+        public ITerminal GetHostTerminal() => this;
+        public ITerminalsGroup GetHostTerminalsGroup() => this;
+        public IRestaurant GetHostRestaurant() => this;
+
+        public IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> callback) =>
+            Add(PluginsMenuButtons, caption, callback);
+
+        private static IDisposable Add<T>(Dictionary<string, T> buttons, string caption, T callback)
+        {
+            buttons.Add(caption, callback);
+            return new Registration(() => buttons.Remove(caption));
+        }
+
+        private sealed class Registration : IDisposable
+        {
+            private Action _remove;
+            public Registration(Action remove) => _remove = remove;
+            public void Dispose()
+            {
+                _remove?.Invoke();
+                _remove = null;
+            }
+        }
+    }
+}
+
+namespace Resto.Front.Api.Attributes
+{
+    using System;
+
+    /// <summary>
+    /// Номер модуля лицензии плагина; лицензию проверяет хозяин до создания плагина
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class PluginLicenseModuleIdAttribute : Attribute
+    {
+        public PluginLicenseModuleIdAttribute(int moduleId) => ModuleId = moduleId;
+        public int ModuleId { get; }
+    }
+}
+
+namespace Resto.Front.Api.UI
+{
+    /// <summary>
+    /// Диалоги iiko Front, доступные при нажатии кнопки
+    /// </summary>
+    public interface IViewManager
+    {
+        /// <summary>
+        /// Запрашивает право у пользователя; null, если в праве отказано
+        /// </summary>
+        IUser ShowCheckPermissionPopup(string permissionCode, bool showCancel);
+    }
+
+    /// <summary>
+    /// Пользователь, подтвердивший право
+    /// </summary>
+    public interface IUser
+    {
+    }
+}
