@@ -17,6 +17,12 @@ namespace Plugin.SailPlay
             var operations = Resto.Front.Api.PluginContext.Operations;
             subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки плагина",
                 viewManager => PluginContext.ViewSession.Show(() => PluginConfiguratorView.Generator(viewManager))));
+            subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки SailPlay",
+                viewManager => PluginContext.ViewSession.Show(() => SailPlayConfiguratorView.Generator(viewManager))));
+            subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки МТС кэшбэк",
+                viewManager => PluginContext.ViewSession.Show(() => MtsCashbackConfiguratorView.Generator(viewManager))));
+            subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки МТС Премиум",
+                viewManager => PluginContext.ViewSession.Show(() => MtsPremiumConfiguratorView.Generator(viewManager))));
         }
 
         /// <summary>

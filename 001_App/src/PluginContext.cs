@@ -4,6 +4,7 @@ namespace Plugin.SailPlay
     using LazyCache;
     using Plugin.SailPlay.App.Helpers.Config;
     using Plugin.SailPlay.App.Models;
+    using Plugin.SailPlay.Clients.MtsPremium.Models;
 
     /// <summary>
     /// Общие данные плагина
@@ -14,6 +15,11 @@ namespace Plugin.SailPlay
         /// Кэш настроек
         /// </summary>
         public static IAppCache AppCache { get; private set; }
+
+        /// <summary>
+        /// Настройки МТС
+        /// </summary>
+        public static MtsConfig MtsConfig { get; private set; }
 
         /// <summary>
         /// Сеанс окон плагина
@@ -27,6 +33,7 @@ namespace Plugin.SailPlay
         {
             AppCache = new CachingService();
             AppCache.Add(nameof(PluginConfig), new PluginConfigLoader().Load());
+            MtsConfig = new MtsConfigLoader().Load();
             ViewSession = new ViewSession();
         }
     }

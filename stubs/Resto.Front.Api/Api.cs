@@ -138,6 +138,11 @@ namespace Resto.Front.Api.UI
         /// Запрашивает право у пользователя; null, если в праве отказано
         /// </summary>
         IUser ShowCheckPermissionPopup(string permissionCode, bool showCancel);
+
+        /// <summary>
+        /// Показывает экранную клавиатуру; null, если ввод отменён
+        /// </summary>
+        string ShowKeyboard(string caption, string initialText, int maxLength);
     }
 
     /// <summary>

@@ -4,6 +4,8 @@ namespace Plugin.Tests
     using Plugin.LogEventSinks;
     using Plugin.SailPlay.App.Helpers.Config;
     using Plugin.SailPlay.App.Models;
+    using Plugin.SailPlay.Clients.MtsPremium.Models;
+    using Plugin.SailPlay.Clients.SailPlay.Models;
     using Resto.Front.Api;
     using Serilog.Events;
     using Serilog.Parsing;
@@ -20,7 +22,8 @@ namespace Plugin.Tests
             PluginContext.Operations = operations;
 
             var plugin = new EntryPoint();
-            Assert.Contains("SailPlay: настройки плагина", operations.PluginsMenuButtons.Keys);
+            Assert.Equal(new[] { "SailPlay: настройки плагина", "SailPlay: настройки SailPlay", "SailPlay: настройки МТС кэшбэк", "SailPlay: настройки МТС Премиум" },
+                operations.PluginsMenuButtons.Keys);
             Assert.Contains(log.Lines, line => line.StartsWith("WARN Start project:\"iiko-sailplay\""));
 
             plugin.Dispose();
@@ -46,14 +49,20 @@ namespace Plugin.Tests
         }
 
         [Fact]
-        public void PluginConfigLoaderSavesThenLoads()
+        public void ConfigLoadersSaveThenLoad()
         {
             new PluginConfigLoader().Save(new PluginConfig { EnabledMtsCashback = true, IsEnabledExtendedLogging = true });
+            new SailPlayConfigLoader().Save(new SailPlayConfig { StoreDepartmentId = "1520", StoreDepartmentKey = "key", PinCode = "4321", Server = "http://127.0.0.1:1/" });
+            new MtsConfigLoader().Save(new MtsConfig { Server = "http://127.0.0.1:2/", AuthorizationToken = "token", LocationId = "loc-7" });
 
             var config = new PluginConfigLoader().Load();
-
             Assert.True(config.EnabledMtsCashback && config.IsEnabledExtendedLogging);
             Assert.False(config.EnabledBonusWriteOff || config.EnabledChequeProcessor || config.EnabledMtsPremium);
+            var sailPlay = new SailPlayConfigLoader().Load();
+            Assert.Equal(new[] { "1520", "key", "4321", "http://127.0.0.1:1/" },
+                new[] { sailPlay.StoreDepartmentId, sailPlay.StoreDepartmentKey, sailPlay.PinCode, sailPlay.Server });
+            var mts = new MtsConfigLoader().Load();
+            Assert.Equal(new[] { "http://127.0.0.1:2/", "token", "loc-7" }, new[] { mts.Server, mts.AuthorizationToken, mts.LocationId });
         }
 
         private static LogEvent Event(LogEventLevel level, Exception exception) =>

@@ -135,7 +135,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
 
                     ViewModel.Window.Dispatcher?.Invoke(() =>
                     {
-                        ((ViewModel.Window as MtsCashbackConfiguratorView)?.ApplyButton.Command as RelayCommand)?.RaiseCanExecuteChanged();
+                        ((ViewModel.Window as SailPlayConfiguratorView)?.ApplyButton.Command as RelayCommand)?.RaiseCanExecuteChanged();
                     });
                 }
                 catch (System.Exception e)
