@@ -29,7 +29,9 @@ namespace Example
             {
                 Console.WriteLine("Кнопки плагина:");
                 foreach (var caption in operations.PluginsMenuButtons.Keys)
-                    Console.WriteLine("  " + caption);
+                    Console.WriteLine("  меню плагинов: " + caption);
+                foreach (var caption in operations.OrderEditScreenButtons.Keys)
+                    Console.WriteLine("  экран заказа: " + caption);
             }
         }
 

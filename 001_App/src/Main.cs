@@ -2,6 +2,9 @@ namespace Plugin.SailPlay
 {
     using System;
     using System.Collections.Generic;
+    using System.Windows;
+    using Plugin.SailPlay.App.Helpers;
+    using Plugin.SailPlay.App.Wpf.Views;
     using Plugin.SailPlay.App.Wpf.Views.Config;
 
     /// <summary>
@@ -23,6 +26,13 @@ namespace Plugin.SailPlay
                 viewManager => PluginContext.ViewSession.Show(() => MtsCashbackConfiguratorView.Generator(viewManager))));
             subscriptions.Push(operations.AddButtonToPluginsMenu("SailPlay: настройки МТС Премиум",
                 viewManager => PluginContext.ViewSession.Show(() => MtsPremiumConfiguratorView.Generator(viewManager))));
+            subscriptions.Push(operations.AddButtonToOrderEditScreen("SailPlay", (viewManager, order) =>
+            {
+                var phone = KeyboardHelper.ShowKeyboard(viewManager, null, "Телефон гостя", string.Empty, 12);
+                PluginContext.ViewSession.Show(() => string.IsNullOrWhiteSpace(phone)
+                    ? (Window)AnonymousPreferencesView.Generator(viewManager, order)
+                    : OrderGuestInfoView.Generator(viewManager, order, phone));
+            }));
         }
 
         /// <summary>

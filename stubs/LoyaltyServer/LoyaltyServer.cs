@@ -11,6 +11,7 @@ namespace LoyaltyServer
     using System.Text;
     using System.Threading.Tasks;
     using Newtonsoft.Json;
+    using Newtonsoft.Json.Linq;
 
     /// <summary>
     /// Торговая точка SailPlay
@@ -51,6 +52,16 @@ namespace LoyaltyServer
         /// Торговые точки SailPlay
         /// </summary>
         public List<StoreDepartment> StoreDepartments { get; } = new List<StoreDepartment>();
+
+        /// <summary>
+        /// Гости SailPlay по телефону: объект с полями ответа users/info (name, tags, points, orders, ...)
+        /// </summary>
+        public Dictionary<string, object> Users { get; } = new Dictionary<string, object>();
+
+        /// <summary>
+        /// Действующие промокоды SailPlay: промокод → название акции
+        /// </summary>
+        public Dictionary<string, string> Promocodes { get; } = new Dictionary<string, string>();
 
         /// <summary>
         /// Торговые точки МТС по токену авторизации: идентификатор → адрес
@@ -98,6 +109,24 @@ namespace LoyaltyServer
                 var token = Guid.NewGuid().ToString("N");
                 _tokens[token] = department;
                 Reply(context, 200, new { status = "ok", token });
+            }
+            else if (path == "/api/v1/users/info" || path == "/api/v1/promocodes/check")
+            {
+                if (!_tokens.TryGetValue(query["token"] ?? "", out var department) || department.Id != query["store_department_id"])
+                    Reply(context, 200, new { status = "error", message = "Неверный токен" });
+                else if (path == "/api/v1/promocodes/check")
+                    Reply(context, 200, Promocodes.TryGetValue(query["promocode"] ?? "", out var title)
+                        ? (object)new { status = "ok", title }
+                        : new { status = "error", message = "Промокод не найден" });
+                else if (Users.TryGetValue(query["phone"] ?? "", out var user))
+                {
+                    var answer = JObject.FromObject(user);
+                    answer["status"] = "ok";
+                    answer["phone"] = query["phone"];
+                    Reply(context, 200, answer);
+                }
+                else
+                    Reply(context, 200, new { status = "error", message = "Гость не найден" });
             }
             else if (path.StartsWith("/api/v1/locations"))
             {

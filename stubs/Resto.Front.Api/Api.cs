@@ -4,7 +4,10 @@ namespace Resto.Front.Api
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
+    using Resto.Front.Api.Data.Orders;
     using Resto.Front.Api.UI;
+    using Resto.Front.Api.V7.Data.Catalog;
 
     /// <summary>
     /// Плагин iiko Front
@@ -42,6 +45,20 @@ namespace Resto.Front.Api
         ITerminalsGroup GetHostTerminalsGroup();
         IRestaurant GetHostRestaurant();
         IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> callback);
+        IDisposable AddButtonToOrderEditScreen(string caption, Action<IViewManager, IOrder> callback);
+
+        /// <summary>
+        /// Продукт меню; null, если его нет
+        /// </summary>
+        IProduct GetProductById(Guid productId);
+
+        /// <summary>
+        /// Добавляет в заказ продукт с модификаторами (идентификатор модификатора → количество)
+        /// </summary>
+        void AddOrderItem(IOrder order, IProduct product, IDictionary<Guid, int> modifiers);
+
+        void AddDiscount(IOrder order, string name, decimal sum);
+        void DeleteDiscount(IOrder order, string name);
     }
 
     public interface ITerminal
@@ -82,6 +99,16 @@ namespace Resto.Front.Api
         /// </summary>
         public Dictionary<string, Action<IViewManager>> PluginsMenuButtons { get; } = new Dictionary<string, Action<IViewManager>>();
 
+        /// <summary>
+        /// Кнопки экрана заказа по подписи
+        /// </summary>
+        public Dictionary<string, Action<IViewManager, IOrder>> OrderEditScreenButtons { get; } = new Dictionary<string, Action<IViewManager, IOrder>>();
+
+        /// <summary>
+        /// Продукты меню
+        /// </summary>
+        public List<Product> Products { get; } = new List<Product>();
+
         Guid ITerminalsGroup.Id => DepartmentId;
         string ITerminalsGroup.Name => GroupName;
         string IRestaurant.Name => RestaurantName;
@@ -92,6 +119,18 @@ namespace Resto.Front.Api
 
         public IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> callback) =>
             Add(PluginsMenuButtons, caption, callback);
+
+        public IDisposable AddButtonToOrderEditScreen(string caption, Action<IViewManager, IOrder> callback) =>
+            Add(OrderEditScreenButtons, caption, callback);
+
+        public IProduct GetProductById(Guid productId) => Products.FirstOrDefault(p => p.Id == productId);
+
+        public void AddOrderItem(IOrder order, IProduct product, IDictionary<Guid, int> modifiers)
+            => ((Order)order).Items.Add(new OrderItem { Product = product, Modifiers = modifiers });
+
+        public void AddDiscount(IOrder order, string name, decimal sum) => ((Order)order).Discounts[name] = sum;
+
+        public void DeleteDiscount(IOrder order, string name) => ((Order)order).Discounts.Remove(name);
 
         private static IDisposable Add<T>(Dictionary<string, T> buttons, string caption, T callback)
         {
@@ -109,6 +148,67 @@ namespace Resto.Front.Api
                 _remove = null;
             }
         }
+    }
+}
+
+namespace Resto.Front.Api.Data.Orders
+{
+    using System;
+    using System.Collections.Generic;
+    using Resto.Front.Api.V7.Data.Catalog;
+
+    /// <summary>
+    /// Заказ iiko Front
+    /// </summary>
+    public interface IOrder
+    {
+        Guid Id { get; }
+    }
+
+    /// <summary>
+    /// Заказ хозяина в памяти: позиции и скидки по названию
+    /// </summary>
+    public class Order : IOrder
+    {
+        public Guid Id { get; } = Guid.NewGuid();
+        public List<OrderItem> Items { get; } = new List<OrderItem>();
+        public Dictionary<string, decimal> Discounts { get; } = new Dictionary<string, decimal>();
+    }
+
+    public class OrderItem
+    {
+        public IProduct Product { get; set; }
+        public IDictionary<Guid, int> Modifiers { get; set; }
+    }
+}
+
+namespace Resto.Front.Api.V7.Data.Catalog
+{
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Продукт меню с модификаторами
+    /// </summary>
+    public interface IProduct
+    {
+        Guid Id { get; }
+        string Name { get; }
+        decimal Price { get; }
+        IReadOnlyList<IProduct> Modifiers { get; }
+        int MinModifiers { get; }
+        int MaxModifiers { get; }
+    }
+
+    public class Product : IProduct
+    {
+        public Guid Id { get; set; } = Guid.NewGuid();
+        public string Name { get; set; }
+        public decimal Price { get; set; }
+        public List<Product> ModifierProducts { get; } = new List<Product>();
+        public IReadOnlyList<IProduct> Modifiers => ModifierProducts;
+        public int MinModifiers { get; set; }
+        public int MaxModifiers { get; set; }
     }
 }
 

@@ -24,10 +24,12 @@ namespace Plugin.Tests
             var plugin = new EntryPoint();
             Assert.Equal(new[] { "SailPlay: настройки плагина", "SailPlay: настройки SailPlay", "SailPlay: настройки МТС кэшбэк", "SailPlay: настройки МТС Премиум" },
                 operations.PluginsMenuButtons.Keys);
+            Assert.Equal(new[] { "SailPlay" }, operations.OrderEditScreenButtons.Keys);
             Assert.Contains(log.Lines, line => line.StartsWith("WARN Start project:\"iiko-sailplay\""));
 
             plugin.Dispose();
             Assert.Empty(operations.PluginsMenuButtons);
+            Assert.Empty(operations.OrderEditScreenButtons);
             Assert.Equal("INFO Plugin stopped.", log.Lines[log.Lines.Count - 1]);
             Assert.DoesNotContain(log.Lines, line => line.StartsWith("ERROR"));
         }
@@ -51,13 +53,15 @@ namespace Plugin.Tests
         [Fact]
         public void ConfigLoadersSaveThenLoad()
         {
-            new PluginConfigLoader().Save(new PluginConfig { EnabledMtsCashback = true, IsEnabledExtendedLogging = true });
+            var giftId = Guid.NewGuid();
+            new PluginConfigLoader().Save(new PluginConfig { EnabledMtsCashback = true, IsEnabledExtendedLogging = true, CashbackGiftProductId = giftId });
             new SailPlayConfigLoader().Save(new SailPlayConfig { StoreDepartmentId = "1520", StoreDepartmentKey = "key", PinCode = "4321", Server = "http://127.0.0.1:1/" });
             new MtsConfigLoader().Save(new MtsConfig { Server = "http://127.0.0.1:2/", AuthorizationToken = "token", LocationId = "loc-7" });
 
             var config = new PluginConfigLoader().Load();
             Assert.True(config.EnabledMtsCashback && config.IsEnabledExtendedLogging);
             Assert.False(config.EnabledBonusWriteOff || config.EnabledChequeProcessor || config.EnabledMtsPremium);
+            Assert.Equal(giftId, config.CashbackGiftProductId);
             var sailPlay = new SailPlayConfigLoader().Load();
             Assert.Equal(new[] { "1520", "key", "4321", "http://127.0.0.1:1/" },
                 new[] { sailPlay.StoreDepartmentId, sailPlay.StoreDepartmentKey, sailPlay.PinCode, sailPlay.Server });

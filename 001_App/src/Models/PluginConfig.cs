@@ -1,5 +1,7 @@
 namespace Plugin.SailPlay.App.Models
 {
+    using System;
+
     /// <summary>
     /// Настройки плагина
     /// </summary>
@@ -29,5 +31,10 @@ namespace Plugin.SailPlay.App.Models
         /// Расширенное логгирование
         /// </summary>
         public bool IsEnabledExtendedLogging { get; set; }
+
+        /// <summary>
+        /// Уникальный идентификатор блюда-подарка для возвращения бонусов
+        /// </summary>
+        public Guid? CashbackGiftProductId { get; set; }
     }
 }
