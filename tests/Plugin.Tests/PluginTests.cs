@@ -51,7 +51,7 @@ namespace Plugin.Tests
         }
 
         [Fact]
-        public void ConfigLoadersSaveThenLoad()
+        public void ConfigLoadersSaveThenLoad_DefaultsWhenFileMissing()
         {
             var giftId = Guid.NewGuid();
             new PluginConfigLoader().Save(new PluginConfig { EnabledMtsCashback = true, IsEnabledExtendedLogging = true, CashbackGiftProductId = giftId });
@@ -67,6 +67,9 @@ namespace Plugin.Tests
                 new[] { sailPlay.StoreDepartmentId, sailPlay.StoreDepartmentKey, sailPlay.PinCode, sailPlay.Server });
             var mts = new MtsConfigLoader().Load();
             Assert.Equal(new[] { "http://127.0.0.1:2/", "token", "loc-7" }, new[] { mts.Server, mts.AuthorizationToken, mts.LocationId });
+
+            var scanner = new BarcodeScannerConfigLoader().Load();
+            Assert.Equal(new object[] { "COM1", 9600, 8 }, new object[] { scanner.PortName, scanner.BaudRate, scanner.DataBits });
         }
 
         private static LogEvent Event(LogEventLevel level, Exception exception) =>
