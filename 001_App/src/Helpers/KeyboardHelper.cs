@@ -14,8 +14,12 @@ namespace Plugin.SailPlay.App.Helpers
         /// </summary>
         public static string ShowKeyboard(IViewManager viewManager, Window window, string caption, string text, int maxLength)
         {
-            var state = window?.Dispatcher.Invoke(() => window.WindowState);
-            window?.Dispatcher.Invoke(() => window.WindowState = WindowState.Minimized);
+            var state = window?.Dispatcher.Invoke(() =>
+            {
+                var previous = window.WindowState;
+                window.WindowState = WindowState.Minimized;
+                return previous;
+            });
             try
             {
                 return viewManager.ShowKeyboard(caption, text, maxLength) ?? text;
