@@ -115,7 +115,7 @@ namespace Resto.Front.Api
 
         public ITerminal GetHostTerminal() => this;
         public ITerminalsGroup GetHostTerminalsGroup() => this;
-        public IRestaurant GetHostRestaurant() => this;
+        public virtual IRestaurant GetHostRestaurant() => this;
 
         public IDisposable AddButtonToPluginsMenu(string caption, Action<IViewManager> callback) =>
             Add(PluginsMenuButtons, caption, callback);

@@ -1,9 +1,12 @@
 namespace Plugin.Tests
 {
     using System;
+    using System.Collections.Generic;
     using Plugin.LogEventSinks;
     using Plugin.SailPlay.App.Helpers.Config;
     using Plugin.SailPlay.App.Models;
+    using Plugin.SailPlay.App.Wpf.Enums;
+    using Plugin.SailPlay.App.Wpf.Models.Config;
     using Plugin.SailPlay.Clients.MtsPremium.Models;
     using Plugin.SailPlay.Clients.SailPlay.Models;
     using Resto.Front.Api;
@@ -31,6 +34,21 @@ namespace Plugin.Tests
             Assert.Empty(operations.PluginsMenuButtons);
             Assert.Empty(operations.OrderEditScreenButtons);
             Assert.Equal("INFO Plugin stopped.", log.Lines[log.Lines.Count - 1]);
+            Assert.DoesNotContain(log.Lines, line => line.StartsWith("ERROR"));
+        }
+
+        [Fact]
+        public void StartsWhenHostHasNoRestaurant()
+        {
+            var log = new RecordingLog();
+            var operations = new NoRestaurantOperations();
+            PluginContext.Log = log;
+            PluginContext.Operations = operations;
+
+            using (new EntryPoint())
+            {
+                Assert.Equal(4, operations.PluginsMenuButtons.Count);
+            }
             Assert.DoesNotContain(log.Lines, line => line.StartsWith("ERROR"));
         }
 
@@ -70,6 +88,28 @@ namespace Plugin.Tests
 
             var scanner = new BarcodeScannerConfigLoader().Load();
             Assert.Equal(new object[] { "COM1", 9600, 8 }, new object[] { scanner.PortName, scanner.BaudRate, scanner.DataBits });
+        }
+
+        [Fact]
+        public void EditingCheckedSettingsResetsAccessWithNotice()
+        {
+            var sailPlay = new SailPlayConfiguratorModel(null) { Access = AccessStatus.Success };
+            var mts = new MtsCashbackConfiguratorModel(null) { Access = AccessStatus.Success };
+            var changed = new List<string>();
+            sailPlay.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+            mts.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            sailPlay.PinCode = "0000";
+            mts.AuthorizationToken = "other";
+
+            Assert.Equal(new[] { "Access", "PinCode", "Access", "AuthorizationToken" }, changed);
+            Assert.Equal(AccessStatus.None, sailPlay.Access);
+            Assert.Equal(AccessStatus.None, mts.Access);
+        }
+
+        private sealed class NoRestaurantOperations : OperationService
+        {
+            public override IRestaurant GetHostRestaurant() => null;
         }
 
         private static LogEvent Event(LogEventLevel level, Exception exception) =>

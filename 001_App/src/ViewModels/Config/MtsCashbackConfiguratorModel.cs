@@ -29,7 +29,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.Server != value)
                 {
                     _config.Server = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }
@@ -43,7 +43,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.AuthorizationToken != value)
                 {
                     _config.AuthorizationToken = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }

@@ -29,7 +29,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.StoreDepartmentId != value)
                 {
                     _config.StoreDepartmentId = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }
@@ -43,7 +43,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.StoreDepartmentKey != value)
                 {
                     _config.StoreDepartmentKey = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }
@@ -57,7 +57,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.PinCode != value)
                 {
                     _config.PinCode = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }
@@ -71,7 +71,7 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                 if (_config.Server != value)
                 {
                     _config.Server = value;
-                    _access = AccessStatus.None;
+                    Access = AccessStatus.None;
                     OnPropertyChanged();
                 }
             }

@@ -75,7 +75,7 @@ namespace Plugin
             var rest = PluginContext.Operations.GetHostRestaurant();
             item.DefaultTags.Add("RestaurantName", rest?.Name);
             item.DefaultTags.Add(nameof(rest.DepartmentCode), rest?.DepartmentCode);
-            item.DefaultTags.Add(nameof(rest.CompanyName), rest.CompanyName);
+            item.DefaultTags.Add(nameof(rest.CompanyName), rest?.CompanyName);
             item.DefaultTags.Add(nameof(rest.DepartmentId), rest?.DepartmentId.ToString());
         }
 
