@@ -16,11 +16,13 @@ namespace Plugin.Tests
 
     public class PluginTests
     {
-        [Fact]
-        public void StartRegistersButtonsAndLogsThroughIikoSink_DisposeRemovesThem()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void StartRegistersButtonsAndLogsThroughIikoSink_DisposeRemovesThem(bool hostHasRestaurant)
         {
             var log = new RecordingLog();
-            var operations = new OperationService();
+            var operations = hostHasRestaurant ? new OperationService() : new NoRestaurantOperations();
             PluginContext.Log = log;
             PluginContext.Operations = operations;
 
@@ -34,21 +36,6 @@ namespace Plugin.Tests
             Assert.Empty(operations.PluginsMenuButtons);
             Assert.Empty(operations.OrderEditScreenButtons);
             Assert.Equal("INFO Plugin stopped.", log.Lines[log.Lines.Count - 1]);
-            Assert.DoesNotContain(log.Lines, line => line.StartsWith("ERROR"));
-        }
-
-        [Fact]
-        public void StartsWhenHostHasNoRestaurant()
-        {
-            var log = new RecordingLog();
-            var operations = new NoRestaurantOperations();
-            PluginContext.Log = log;
-            PluginContext.Operations = operations;
-
-            using (new EntryPoint())
-            {
-                Assert.Equal(4, operations.PluginsMenuButtons.Count);
-            }
             Assert.DoesNotContain(log.Lines, line => line.StartsWith("ERROR"));
         }
 
