@@ -16,15 +16,15 @@ namespace Plugin.LogEventSinks
 
         public void Emit(LogEvent logEvent)
         {
-            var tt = logEvent.RenderMessage(_formatProvider);
+            var message = logEvent.RenderMessage(_formatProvider);
             if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
-                PluginContext.Log.Error(tt, logEvent.Exception);
+                PluginContext.Log.Error(message, logEvent.Exception);
             else if (logEvent.Level == LogEventLevel.Error)
-                PluginContext.Log.Error(tt);
+                PluginContext.Log.Error(message);
             else if (logEvent.Level == LogEventLevel.Information)
-                PluginContext.Log.Info(tt);
+                PluginContext.Log.Info(message);
             else
-                PluginContext.Log.Warn(tt);
+                PluginContext.Log.Warn(message);
         }
     }
 }

@@ -423,22 +423,22 @@ namespace Plugin.SailPlay.App.Wpf.Models
         /// <summary>
         /// Можно перейти к предыдущей странице истории заказов
         /// </summary>
-        public bool IsLastOrdersHistoryView => OrdersHistoryIndexView > 0;
+        public bool CanUpOrdersHistoryIndexView => OrdersHistoryIndexView > 0;
 
         /// <summary>
         /// Можно перейти к следующей странице истории заказов
         /// </summary>
-        public bool IsFirstOrdersHistoryView => OrdersHistoryIndexView + PageSize < _ordersHistory.Count;
+        public bool CanDownOrdersHistoryIndexView => OrdersHistoryIndexView + PageSize < _ordersHistory.Count;
 
         /// <summary>
         /// Можно перейти к предыдущей странице истории бонусных транзакций
         /// </summary>
-        public bool IsLastPointsHistoryView => PointsHistoryIndexView > 0;
+        public bool CanUpPointsHistoryIndexView => PointsHistoryIndexView > 0;
 
         /// <summary>
         /// Можно перейти к следующей странице истории бонусных транзакций
         /// </summary>
-        public bool IsFirstPointsHistoryView => PointsHistoryIndexView + PageSize < _pointsHistory.Count;
+        public bool CanDownPointsHistoryIndexView => PointsHistoryIndexView + PageSize < _pointsHistory.Count;
 
         public OrderGuestInfoModel()
         {
@@ -501,22 +501,22 @@ namespace Plugin.SailPlay.App.Wpf.Models
 
         public void UpOrdersHistoryIndexView()
         {
-            if (IsLastOrdersHistoryView) ShowOrdersHistoryPage(OrdersHistoryIndexView - PageSize);
+            if (CanUpOrdersHistoryIndexView) ShowOrdersHistoryPage(OrdersHistoryIndexView - PageSize);
         }
 
         public void DownOrdersHistoryIndexView()
         {
-            if (IsFirstOrdersHistoryView) ShowOrdersHistoryPage(OrdersHistoryIndexView + PageSize);
+            if (CanDownOrdersHistoryIndexView) ShowOrdersHistoryPage(OrdersHistoryIndexView + PageSize);
         }
 
         public void UpPointsHistoryIndexView()
         {
-            if (IsLastPointsHistoryView) ShowPointsHistoryPage(PointsHistoryIndexView - PageSize);
+            if (CanUpPointsHistoryIndexView) ShowPointsHistoryPage(PointsHistoryIndexView - PageSize);
         }
 
         public void DownPointsHistoryIndexView()
         {
-            if (IsFirstPointsHistoryView) ShowPointsHistoryPage(PointsHistoryIndexView + PageSize);
+            if (CanDownPointsHistoryIndexView) ShowPointsHistoryPage(PointsHistoryIndexView + PageSize);
         }
 
         public void GuestInfoSelect() => ShowPanel(nameof(GuestInfoVisibility));

@@ -604,7 +604,7 @@ namespace Plugin.SailPlay.App.Wpf.ViewModels
                     },
                     _ =>
                     {
-                        return Model?.IsLastOrdersHistoryView ?? false;
+                        return Model?.CanUpOrdersHistoryIndexView ?? false;
                     }
                 );
             }
@@ -624,7 +624,7 @@ namespace Plugin.SailPlay.App.Wpf.ViewModels
                     },
                     _ =>
                     {
-                        return Model?.IsFirstOrdersHistoryView ?? false;
+                        return Model?.CanDownOrdersHistoryIndexView ?? false;
                     });
             }
         }
@@ -657,7 +657,7 @@ namespace Plugin.SailPlay.App.Wpf.ViewModels
                     },
                     _ =>
                     {
-                        return Model?.IsLastPointsHistoryView ?? false;
+                        return Model?.CanUpPointsHistoryIndexView ?? false;
                     }
                 );
             }
@@ -677,7 +677,7 @@ namespace Plugin.SailPlay.App.Wpf.ViewModels
                     },
                     _ =>
                     {
-                        return Model?.IsFirstPointsHistoryView ?? false;
+                        return Model?.CanDownPointsHistoryIndexView ?? false;
                     });
             }
         }

@@ -155,24 +155,24 @@ namespace Plugin.SailPlay.App.Wpf.Models.Config
                     return false;
                 }
 
-                var x = ((SailPlayConfiguratorView)ViewModel.Window);
+                var view = (SailPlayConfiguratorView)ViewModel.Window;
 
-                if (new NotNullStringValidationRule().Validate(x.StoreDepartmentIdTextBox.Text, null).IsValid == false)
+                if (new NotNullStringValidationRule().Validate(view.StoreDepartmentIdTextBox.Text, null).IsValid == false)
                 {
                     return false;
                 }
 
-                if (new NotNullStringValidationRule().Validate(x.StoreDepartmentKeyTextBox.Text, null).IsValid == false)
+                if (new NotNullStringValidationRule().Validate(view.StoreDepartmentKeyTextBox.Text, null).IsValid == false)
                 {
                     return false;
                 }
 
-                if (new NotNullStringValidationRule().Validate(x.PinCodeTextBox.Text, null).IsValid == false)
+                if (new NotNullStringValidationRule().Validate(view.PinCodeTextBox.Text, null).IsValid == false)
                 {
                     return false;
                 }
 
-                if (new ServerAddressValidationRule().Validate(x.ServerTextBox.Text, null).IsValid == false)
+                if (new ServerAddressValidationRule().Validate(view.ServerTextBox.Text, null).IsValid == false)
                 {
                     return false;
                 }
